@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Pins this object to the bottom-left corner using the assigned cam.
+/// </summary>
+public class SetResolutionSW : MonoBehaviour {
+
+		public Camera cam;
+		
+		void OnEnable()
+		{
+				// cam must be set in the Inspector; this class never reads Camera.main.
+				Invoke ("setPosition", 0.1f);
+		}
+		
+		void setPosition()
+		{
+				transform.localPosition = cam.ViewportToWorldPoint (new Vector3 (0f, 0f, 0f));
+		
+		}
+}
