@@ -42,7 +42,12 @@ public class phase1Manager : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-		
+        // Every entry takes its points from its Parent; one, picked at random, goes to WaypointDraw.
+        foreach (RandGenChar entry in Positions)
+        {
+            entry.SetChild();
+        }
+        setPos(Random.Range(0, Positions.Length));
 	}
 	
 	// Update is called once per frame
