@@ -74,9 +74,11 @@ namespace PRIDALIN
 		/// </summary>
 		public static void DoAnimate(Transform transform, Vector3 target, AnimationMode mode, bool loop, float delay, PRIDALINAnimationCurve curve, float duration, Vector3 weight)
 		{
+			// The runner first: making one clears the list that the move is kept in.
+			Coroutine move = Runner.StartCoroutine(Animate(transform, target, loop, delay, curve, duration, weight));
 			if (!running.ContainsKey(transform))
 				running[transform] = new List<Coroutine>();
-			running[transform].Add(Runner.StartCoroutine(Animate(transform, target, loop, delay, curve, duration, weight)));
+			running[transform].Add(move);
 		}
 
 		public static void StopAndRemoveAllAnimations(Transform transform)
