@@ -2,7 +2,7 @@
 // moves its transform frame by frame over its duration with linear easing, lands exactly on its
 // end value and stops if its target is destroyed.
 using System;
-using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace DG.Tweening
@@ -47,10 +47,12 @@ namespace DG.Tweening
 		}
 	}
 
-	/// <summary>Runs the tweens as coroutines on a hidden object kept across scene loads.</summary>
+	/// <summary>Steps the tweens in its Update, as DOTween does, so a coroutine that resumes in the frame a tween
+	/// ends finds it ended; it lives on a hidden object kept across scene loads.</summary>
 	class Tweens : MonoBehaviour
 	{
 		static Tweens runner;
+		readonly List<Func<bool>> running = new List<Func<bool>>();
 
 		internal static void Run(Transform target, float duration, Action<float> apply)
 		{
@@ -59,18 +61,19 @@ namespace DG.Tweening
 				runner = new GameObject("[DOTween]").AddComponent<Tweens>();
 				DontDestroyOnLoad(runner.gameObject);
 			}
-			runner.StartCoroutine(Play(target, duration, apply));
+			float start = Time.time;
+			apply(0);
+			runner.running.Add(() =>
+			{
+				float elapsed = Time.time - start;
+				if (target == null) return false;
+				if (elapsed <= 0) return true;
+				bool done = elapsed + 1e-4f >= duration;
+				apply(done ? 1 : elapsed / duration);
+				return !done;
+			});
 		}
 
-		static IEnumerator Play(Transform target, float duration, Action<float> apply)
-		{
-			for (float elapsed = 0; elapsed < duration; elapsed += Time.deltaTime)
-			{
-				if (target == null) yield break;
-				apply(elapsed / duration);
-				yield return null;
-			}
-			if (target != null) apply(1);
-		}
+		void Update() { running.RemoveAll(step => !step()); }
 	}
 }
