@@ -343,8 +343,8 @@ void CheckPointTest(Transform[] checkPoints ,int indexofCp,Vector3 currenPos)
 			
 		}else // if From right to left
 		{
-					// Leftward mirror: x between target.x + 0.5 and start.x - 0.5.
-					if(currenPos.x < checkPoint[indexofCp].localPosition.x-0.5f)
+					// Leftward mirror: x between target.x + 0.5 and start.x + 0.5.
+					if(currenPos.x < checkPoint[indexofCp].localPosition.x+0.5f)
 					{
 						if(currenPos.x >checkPoint[indexofCp+1].localPosition.x + 0.5f)
 						{

@@ -62,8 +62,7 @@ public class TracingTests : GameTest
 		Vector3[] aside = { x, y, x, y };
 		for (int i = 0; i < 4; i++)
 		{
-			// The leftward corridor ends at start.x - 0.5, so that stroke begins left of the checkpoint's centre.
-			Vector3 a = i == 3 ? P[3] + new Vector3(-0.8f, 0, 0) : P[i];
+			Vector3 a = P[i];
 			Vector3 mid = Vector3.Lerp(P[i], P[i + 1], 0.4f);
 			Drag(a, mid);
 			Assert.True(line.positionCount > 2);
