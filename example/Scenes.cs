@@ -100,6 +100,15 @@ public static class Scenes
 		});
 	}
 
+	/// <summary>The train coming in from the left, with its driver and wheels.</summary>
+	public static Transform Train(Transform parent, float y = -3)
+	{
+		Transform train = Obj("Train", parent, new Vector3(-20, y, 0)).transform;
+		Driver(train);
+		Wheels(train);
+		return train;
+	}
+
 	/// <summary>Scene 10: the phase buttons "Phase1"…"Phase8" and the "MoreApp" button.</summary>
 	public static LevelSelection LevelScreen()
 	{
@@ -124,9 +133,7 @@ public static class Scenes
 	{
 		GameObject root = Root("Phase2");
 		Camera cam = Camera(root.transform);
-		Transform train = Obj("Train", root.transform, new Vector3(-20, -3, 0)).transform;
-		Driver(train);
-		Wheels(train);
+		Transform train = Train(root.transform);
 		Add<SoundRef>(Obj("SoundRef", root.transform, Vector3.zero), s =>
 		{
 			s.TrainEnterFx = Clip("train enters", 5);

@@ -23,9 +23,7 @@ public class Phase1Tests : GameTest
 	{
 		GameObject root = Scenes.Root("Phase1");
 		Camera cam = Scenes.Camera(root.transform);
-		Transform train = Scenes.Obj("Train", root.transform, new Vector3(-20, -3.5f, 0)).transform;
-		Scenes.Driver(train);
-		Scenes.Wheels(train);
+		Transform train = Scenes.Train(root.transform, -3.5f);
 		Scenes.Add<SoundReferencesPhase1>(Scenes.Obj("Sounds", root.transform, Vector3.zero), s =>
 		{
 			s.trainEnryClip = Scenes.Clip("train enters", 5);

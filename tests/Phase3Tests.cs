@@ -84,9 +84,7 @@ public class Phase3Tests : GameTest
 	{
 		GameObject root = Scenes.Root("Phase3");
 		Camera cam = Scenes.Camera(root.transform);
-		Transform train = Scenes.Obj("Train", root.transform, new Vector3(-20, -3.5f, 0)).transform;
-		Scenes.Driver(train);
-		Scenes.Wheels(train);
+		Transform train = Scenes.Train(root.transform, -3.5f);
 		Scenes.Add<SoundReferances>(Scenes.Obj("SoundReferances", root.transform, Vector3.zero), s =>
 		{
 			s.TapButton = Scenes.Clip("tap");

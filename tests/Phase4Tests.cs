@@ -66,9 +66,7 @@ public static class DragScene
 	public static dynamic Build<M, S>(string[] names, int slots, Action<dynamic, dynamic, Transform> more) where M : MonoBehaviour where S : MonoBehaviour
 	{
 		Scenes.Sound();
-		Transform root = Scenes.Root("Drag").transform, train = Scenes.Obj("Train", root, new Vector3(-20, -3, 0)).transform;
-		Scenes.Driver(train);
-		Scenes.Wheels(train);
+		Transform root = Scenes.Root("Drag").transform, train = Scenes.Train(root);
 		dynamic s = Scenes.Add<S>(Scenes.Obj("Sounds", root, Vector3.zero));
 		s.TrainEnterFx = Scenes.Clip("enter", 5);
 		s.TrainExitfx = Scenes.Clip("exit", 5);
