@@ -140,7 +140,7 @@ public class Phase8AnimalManager : MonoBehaviour {
                 break;
         }
         // Ends the previous idle chain and any pending prompt, so only one idle counter runs at a
-        // time.
+        // time. A running tap lock is on CallBackDelay and is not ended.
         StopAllCoroutines();
         counterVocal = 0;
         StartCoroutine(CallInDelayVocal());
@@ -354,9 +354,10 @@ public class Phase8AnimalManager : MonoBehaviour {
         SoundPlayByAnimal();
         if (PRIDALIN.InputX.enabled == true) {
             // Moves 3 units along -z. InputOnOff moves it back after 1.6 s, and with input off
-            // meanwhile, taps can't stack offsets.
+            // meanwhile, taps can't stack offsets. It runs on CallBackDelay, so a new prompt's
+            // StopAllCoroutines leaves it to finish.
             trans.localPosition -= new Vector3(0, 0, 3);
-            StartCoroutine(InputOnOff(1.6f, trans));
+            CallBackDelay.Instance.StartCoroutine(InputOnOff(1.6f, trans));
 
             AnimalAnimationController.Instance.SetInstanceAsPerAnimal(trans);
             AnimalAnimationController.Instance.PlayTapExpression();

@@ -28,6 +28,22 @@ public class MotionTests : GameTest
 	}
 
 	[Fact]
+	public void EveryMoveInPathAlongTransformsWaitsItsDelay()
+	{
+		Transform t = Thing("Walker"), end = Thing("End");
+		end.position = new Vector3(2, 0, 0);
+		for (int call = 0; call < 2; call++)
+		{
+			t.position = Vector3.zero;
+			t.MoveInPath(new[] { end }, 1, 1, false, false);
+			Host.Run(0.9f);
+			Assert.Equal(Vector3.zero, t.position);
+			Host.Run(1.2f);
+			Assert.Equal(end.position, t.position);
+		}
+	}
+
+	[Fact]
 	public void TimedMovesLoopsScalingAndRotationReachTheirTargetsAndStopMoveHalts()
 	{
 		Transform move = Thing("Move"), loop = Thing("Loop"), scale = Thing("Scale"), turn = Thing("Turn");

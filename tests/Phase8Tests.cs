@@ -63,4 +63,24 @@ public class Phase8Tests : GameTest
 		Assert.Equal(other + " sound", SoundManager._Instance.Fx_AudioSource.Played.Last().name);
 		Assert.Equal(-3, At(other).z);
 	}
+
+	[Fact]
+	public void ATapJustBeforeTheNextPromptStillEndsItsLock()
+	{
+		dynamic m = Build();
+		Transform[] slots = m.targetPos;
+		Host.Run(7);
+		string named = DragScene.Heard();
+		DragScene.Drag(named, slots[0].position);
+		Host.Run(1.2f);
+		string other = Names.First(n => n != named);
+		Tap(At(other));
+		Host.Run(3);
+		string next = DragScene.Heard();
+		Assert.NotEqual(named, next);
+		Assert.True(PRIDALIN.InputX.enabled);
+		Assert.Equal(0, At(other).z);
+		DragScene.Drag(next, slots[1].position);
+		Assert.Equal(next, slots[1].GetComponent<Renderer>().material.mainTexture.name);
+	}
 }

@@ -135,10 +135,9 @@ namespace BRARORIA.BhagBhura1_0_1
         public void PathTransform(Transform[] wayPoint, float delay, float time, bool isLoop, bool isLookAt)
         {
             if (pathInst != null) StopCoroutine(pathInst);
-            pathInst = StartCoroutine(PathTransform_Coroutine(wayPoint, delay, time, isLoop, isLookAt));
-            // Set after StartCoroutine, but the coroutine has already run up to its first yield,
-            // so this affects only the next start.
+            // Set before StartCoroutine, since the coroutine reads it in its first step.
             isDelay = true;
+            pathInst = StartCoroutine(PathTransform_Coroutine(wayPoint, delay, time, isLoop, isLookAt));
         }
 
         IEnumerator PathTransform_Coroutine(Transform[] wayPoint, float delay, float time, bool isLoop, bool isLookAt)
