@@ -32,6 +32,7 @@ public class DragAnimals : MonoBehaviour
     string randName;
 
     int RandNum, StatmentGrp, statmentNum;
+    List<int> CompletedAnimalsList = new List<int>();
 
 
     /// <summary>
@@ -100,12 +101,17 @@ public class DragAnimals : MonoBehaviour
 
     /// <summary>
     /// Picks one of five animals. texturesSetInTrain needs five entries whose names match the
-    /// draggable objects, because randName is compared with transDrag.name.
+    /// draggable objects, because randName is compared with transDrag.name. An animal already placed
+    /// is never picked again, so at most five slots can be filled.
     /// </summary>
     void RandomAnimalGen()
     {
-        RandNum = Random.Range(0, 5);
-        randName = texturesSetInTrain[RandNum].name;
+        do
+        {
+            RandNum = Random.Range(0, 5);
+            randName = texturesSetInTrain[RandNum].name;
+        }
+        while (CompletedAnimalsList.Contains(RandNum));
         Debug.Log("Random Animal Gen" + randName);
     }
 
@@ -225,11 +231,18 @@ public class DragAnimals : MonoBehaviour
                             transDrag.gameObject.SetActive(false);
                             PlayEventParticle(targetPos[counter].position);
                             transDrag = NULL;
-                            // Once the last slot is filled, the train leaves.
+                            CompletedAnimalsList.Add(RandNum);
+                            // Once the last slot is filled, the train leaves; until then the
+                            // next animal is picked and named.
                             counter++;
                             if (counter >= indications.Length)
                             {
                                 StartCoroutine(TrainOut());
+                            }
+                            else
+                            {
+                                RandomAnimalGen();
+                                StartCoroutine(CallInDelayVocal());
                             }
                         }
                         

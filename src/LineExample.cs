@@ -11,9 +11,9 @@ public class LineExample : MonoBehaviour {
     public Transform quad3;
 
     /// <summary>
-    /// Static, so all instances share it and it keeps its value across scene loads.
+    /// The next vertex of this instance's line; it starts at 0 with each new instance.
     /// </summary>
-    public static int index =0;
+    public int index =0;
 
     public LineRenderer linerenderer;
 

@@ -49,9 +49,9 @@ public class MScript : MonoBehaviour {
             if (Physics.Raycast(ray, out hit))
 			{
                 hittedObject = hit.transform.name;
-			   // Only a press on the current start checkpoint begins a stroke; presses elsewhere
-			   // are ignored.
-			   if(hittedObject.Equals(checkPoint[cpIndex].name))
+			   // Only a press on the current start checkpoint begins a stroke, and only while a
+			   // checkpoint follows it; presses elsewhere are ignored.
+			   if(hittedObject.Equals(checkPoint[cpIndex].name) && cpIndex < checkPoint.Length - 1)
 			   {
 				   Debug.Log("Clicked");
 				   isDragging = true;

@@ -21,6 +21,7 @@ public class Phase2Manager : MonoBehaviour
     int randAnimal, randAnimalCounter, Randtext, TotalAnimalCounter;
     Ray ray;
     RaycastHit hitShit;
+    Coroutine blastLock;
     string HitObjName;
 
     /// <summary>
@@ -171,7 +172,7 @@ public class Phase2Manager : MonoBehaviour
     {
         SoundManager._Instance.Extra_AudioSource.PlayOneShot(SoundRef.instance.BalloonBlastfx);
         // A one-second lock stops a second tap from popping another balloon mid-effect.
-        StartCoroutine(InputOnOff());
+        blastLock = StartCoroutine(InputOnOff());
         Debug.Log(hitShit.point);
         BalloonBlastParticles.transform.position = hitShit.point;
         // Moves the burst 20 units along -z from the hit point.
@@ -251,7 +252,8 @@ public class Phase2Manager : MonoBehaviour
         AnimalBalloons[randAnimal].transform.position = hitShit.point;
         AnimalBalloons[randAnimal].SetActive(true);
         // The five-second lock covers the flight, the horn and the 1 s pause before the next
-        // round.
+        // round. It replaces the blast's one-second lock, which would turn input on mid-flight.
+        StopCoroutine(blastLock);
         StartCoroutine(InputOnOff(5));
 
         BalloonMove.instance.StopAnimation();

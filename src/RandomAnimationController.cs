@@ -98,6 +98,7 @@ public class RandomAnimationController : MonoBehaviour {
 
 	public void PlayDrinkingExpressions()
 	{
+		StopAllCoroutines ();
 		StartCoroutine(DrinkJuice());
 	}
 

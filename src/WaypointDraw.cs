@@ -159,10 +159,13 @@ public class WaypointDraw : MonoBehaviour
     public void Draw(Vector2 pos)
     {
         Debug.Log(pos);
-        // textureCoord is a 0..1 UV. The render texture is blitted onto itself through
-        // drawMaterial.
+        // textureCoord is a 0..1 UV. The render texture is copied to a temporary one and blitted
+        // back through drawMaterial, since a blit may not read and write the same texture.
         drawMaterial.SetVector("_pos", (Vector4)pos);
-        Graphics.Blit(renderTex, renderTex, drawMaterial);
+        RenderTexture temp = RenderTexture.GetTemporary(renderTex.width, renderTex.height);
+        Graphics.Blit(renderTex, temp);
+        Graphics.Blit(temp, renderTex, drawMaterial);
+        RenderTexture.ReleaseTemporary(temp);
     }
 
     public void CreateBrush()
@@ -213,6 +216,7 @@ public class WaypointDraw : MonoBehaviour
         {
             transparentTexture = new Texture2D(1, 1, TextureFormat.RGBA32, false);
             transparentTexture.SetPixel(0, 0, new Color(1, 1, 1, 0));
+            transparentTexture.Apply();
             blackTexture = new Texture2D(1, 1, TextureFormat.RGBA32, false);
             blackTexture.SetPixel(0, 0, new Color(0, 0, 0, 1));
             blackTexture.Apply();

@@ -24,6 +24,8 @@ public class WheelMove : MonoBehaviour {
     {
         smokeParticle.Play();
         isRotate = true;
+        // Ends a loop still running, so only one turns the wheels.
+        StopAllCoroutines();
         StartCoroutine(WheelRotation());
     }
 

@@ -54,6 +54,23 @@ public class ExpressionTests : GameTest
 	}
 
 	[Fact]
+	public void DrinkingStopsTheRunningCyclesUntilItsClipsEnd()
+	{
+		RandomAnimationController boy = Character<RandomAnimationController>("Boy", (r, a) =>
+		{
+			r.RandomClip = Array.ConvertAll(new[] { "r0", "r1", "r2", "r3", "r4" }, n => Scenes.Anim(n));
+			r.SadClip = Array.ConvertAll(new[] { "s0", "s1", "s2", "s3", "s4" }, n => Scenes.Anim(n));
+			r.ExtraClip = Array.ConvertAll(new[] { "e0", "sip", "gulp" }, n => Scenes.Anim(n));
+			r.Character_Animator = a;
+			r.PlayOnEnable = true;
+		});
+		Host.Run(0.5f);
+		boy.PlayDrinkingExpressions();
+		Host.Run(1.8f);
+		Assert.Equal(new[] { "r0", "s0", "sip", "gulp" }, boy.Character_Animator.States);
+	}
+
+	[Fact]
 	public void SadClipsComeAfterTheIdleTimeAndAPressRestartsIt()
 	{
 		AnimationController face = Character<AnimationController>("Face", (f, a) =>

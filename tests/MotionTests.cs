@@ -69,6 +69,23 @@ public class MotionTests : GameTest
 		Vector3 stopped = loop.localPosition;
 		Host.Run(0.5f);
 		Assert.Equal(stopped, loop.localPosition);
+		// Stopping again with the action asked for, or a rotation never started, has no action to run.
+		loop.StopMove(true);
+		loop.StopRotation(true);
+	}
+
+	[Fact]
+	public void LocalPathWithLookAtFacesItsWayUnderAnOffsetParent()
+	{
+		Transform parent = Thing("Parent"), child = Thing("Child");
+		parent.position = new Vector3(10, 0, 0);
+		child.parent = parent;
+		TransformExtension helper = new GameObject("Helper").AddComponent<TransformExtension>();
+		helper.setTransform(child);
+		helper.getPathAction();
+		helper.LocalPath(new[] { new Vector3(5, 0, 0) }, 0, 1, false, true);
+		Host.Run(0.5f);
+		Assert.Equal(90, child.eulerAngles.y, 1f);
 	}
 
 	[Fact]

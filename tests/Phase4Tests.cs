@@ -8,9 +8,9 @@ public class Phase4Tests : GameTest
 {
 	static readonly string[] Names = { "crocodile", "Turtle", "Deer", "Squirrel", "Monkey" };
 
-	static dynamic Build()
+	static dynamic Build(int slots = 1)
 	{
-		return DragScene.Build<DragAnimals, Phase4Sounds>(Names, 1, (m, s, root) =>
+		return DragScene.Build<DragAnimals, Phase4Sounds>(Names, slots, (m, s, root) =>
 		{
 			m.ViewParticles = Scenes.Particles("View", root);
 			s.byebyeClip = Scenes.Clip("bye bye");
@@ -40,6 +40,23 @@ public class Phase4Tests : GameTest
 		Host.Run(3);
 		Assert.Equal(new[] { 9 }, Loaded);
 		Assert.Equal(1, PlayerPrefs.GetInt("Phase4"));
+	}
+
+	[Fact]
+	public void EachFilledSlotNamesAnotherAnimalForTheNext()
+	{
+		dynamic m = Build(2);
+		Host.Run(8);
+		string first = DragScene.Heard();
+		DragScene.Drag(first, ((Transform)m.targetPos[0]).position);
+		Host.Run(2);
+		string second = DragScene.Heard();
+		Assert.NotEqual(first, second);
+		Transform slot = m.targetPos[1];
+		DragScene.Drag(second, slot.position);
+		Assert.Equal(second, slot.GetComponent<Renderer>().material.mainTexture.name);
+		Host.Run(12);
+		Assert.Equal(new[] { 9 }, Loaded);
 	}
 
 	[Fact]

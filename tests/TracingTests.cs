@@ -72,34 +72,43 @@ public class TracingTests : GameTest
 			Drag(a, P[i + 1]);
 			Host.Release();
 		}
+		// The last checkpoint has none after it: a press on it starts nothing.
+		Drag(P[4], P[4] + new Vector3(1, 0, 0));
+		Host.Release();
+		Assert.Empty(Host.Errors);
 	}
 }
 
 /// <summary>Job 9: line drag (LineExample, StateSaver).</summary>
 public class LineDragTests : GameTest
 {
+	/// <summary>The scene is loaded twice: the second line starts afresh.</summary>
 	[Fact]
 	public void DraggingTempTargetRecordsPointsAndReleasePutsItBack()
 	{
-		LineExample.index = 0;
-		GameObject root = Scenes.Root("Line");
-		Scenes.Camera(root.transform);
-		Vector3 start = new Vector3(2, 1, 0);
-		GameObject target = Scenes.Obj("TempTarget", root.transform, start, Vector3.one);
-		LineRenderer line = Scenes.Add<LineExample>(root, l =>
+		for (int load = 0; load < 2; load++)
 		{
-			l.quad1 = Scenes.Obj("Quad1", root.transform, new Vector3(-4, 3, 0)).transform;
-			l.linerenderer = Scenes.Add<LineRenderer>(new GameObject("Line"));
-		}).linerenderer;
-		root.SetActive(true);
-		Host.Step();
-		Assert.Equal(new Vector3(-4, 3, 0), line.GetPosition(0));
-		TracingTests.Drag(start, -start);
-		Assert.Equal(4, line.positionCount);
-		for (int i = 0; i < 4; i++) Assert.True(Vector3.Distance(start * (1 - i) / 2, line.GetPosition(i)) < 0.01f);
-		Assert.Equal(-start, At("TempTarget(Clone)"));
-		Host.Release();
-		Assert.Null(GameObject.Find("TempTarget(Clone)"));
-		Assert.Equal(start, target.transform.position);
+			GameObject root = Scenes.Root("Line");
+			Scenes.Camera(root.transform);
+			Vector3 start = new Vector3(2, 1, 0);
+			GameObject target = Scenes.Obj("TempTarget", root.transform, start, Vector3.one);
+			LineRenderer line = Scenes.Add<LineExample>(root, l =>
+			{
+				l.quad1 = Scenes.Obj("Quad1", root.transform, new Vector3(-4, 3, 0)).transform;
+				l.linerenderer = Scenes.Add<LineRenderer>(new GameObject("Line"));
+			}).linerenderer;
+			root.SetActive(true);
+			Host.Step();
+			Assert.Equal(new Vector3(-4, 3, 0), line.GetPosition(0));
+			TracingTests.Drag(start, -start);
+			Assert.Equal(4, line.positionCount);
+			for (int i = 0; i < 4; i++) Assert.True(Vector3.Distance(start * (1 - i) / 2, line.GetPosition(i)) < 0.01f);
+			Assert.Equal(-start, At("TempTarget(Clone)"));
+			Host.Release();
+			Assert.Null(GameObject.Find("TempTarget(Clone)"));
+			Assert.Equal(start, target.transform.position);
+			Object.Destroy(root);
+			Host.Step();
+		}
 	}
 }

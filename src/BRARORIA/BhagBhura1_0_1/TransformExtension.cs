@@ -199,7 +199,7 @@ namespace BRARORIA.BhagBhura1_0_1
             {
                 if (pathInst != null)
                     StopCoroutine(pathInst);
-                if (pAction.action != null)
+                if (pAction != null && pAction.action != null)
                     pAction.action();
             }
             else
@@ -248,8 +248,9 @@ namespace BRARORIA.BhagBhura1_0_1
                 while (index < 1)
                 {
                     Vector3 nextPosition = Vector3.Lerp(startPostion, wayPoint1[i + 1], index);
+                    // LookAt takes a world point, so the local one goes through the parent.
                     if (isLookAt)
-                        t.LookAt(nextPosition);
+                        t.LookAt(t.parent != null ? t.parent.TransformPoint(nextPosition) : nextPosition);
                     t.localPosition = nextPosition;
                     index += Time.deltaTime * rate;
                     yield return 0;
@@ -423,7 +424,7 @@ namespace BRARORIA.BhagBhura1_0_1
             {
                 if (rotationInst != null)
                     StopCoroutine(rotationInst);
-                if (rAction.action != null)
+                if (rAction != null && rAction.action != null)
                     rAction.action();
             }
             else
