@@ -109,9 +109,9 @@ public class DragAnimals : MonoBehaviour
         do
         {
             RandNum = Random.Range(0, 5);
-            randName = texturesSetInTrain[RandNum].name;
         }
         while (CompletedAnimalsList.Contains(RandNum));
+        randName = texturesSetInTrain[RandNum].name;
         Debug.Log("Random Animal Gen" + randName);
     }
 
