@@ -3,7 +3,7 @@ using UnityEngine;
 using PRIDALIN;
 using Xunit;
 
-/// <summary>Job 12: tap an animal.</summary>
+/// <summary>Tap an animal.</summary>
 public class AnimalTapTests : GameTest
 {
 	[Fact]

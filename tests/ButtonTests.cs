@@ -4,7 +4,7 @@ using PRIDALIN;
 using PRIDALIN.Ads;
 using Xunit;
 
-/// <summary>Job 10: the universal buttons.</summary>
+/// <summary>The universal buttons.</summary>
 public class ButtonTests : GameTest
 {
 	static readonly string[] Names = { "VocalBtn", "MusicBtn", "HomeBtn", "LevelBtn", "PrevBtn", "NextBtn", "LocalisationBtn" };

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 13: character expressions.</summary>
+/// <summary>Character expressions.</summary>
 public class ExpressionTests : GameTest
 {
 	[Fact]

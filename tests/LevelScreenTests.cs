@@ -3,7 +3,7 @@ using PRIDALIN;
 using PRIDALIN.Ads;
 using Xunit;
 
-/// <summary>Job 1: the level screen.</summary>
+/// <summary>The level screen.</summary>
 public class LevelScreenTests : GameTest
 {
 	[Fact]

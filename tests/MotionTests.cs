@@ -2,7 +2,7 @@ using UnityEngine;
 using BRARORIA.BhagBhura1_0_1;
 using Xunit;
 
-/// <summary>Job 17: the motion library (TransformExtension, TransformExtensionMethods, TestAlvivio).</summary>
+/// <summary>The motion library (TransformExtension, TransformExtensionMethods, TestAlvivio).</summary>
 public class MotionTests : GameTest
 {
 	static Transform Thing(string name) { return new GameObject(name).transform; }

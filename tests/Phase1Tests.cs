@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 2: Phase 1, trace the letters.</summary>
+/// <summary>Phase 1, trace the letters.</summary>
 public class Phase1Tests : GameTest
 {
 	static readonly string[] Letters = { "M", "S", "T", "A" }, Animals = { "Monkey", "Snake", "Tiger", "Ant" };

@@ -5,7 +5,7 @@ using UnityEngine;
 using PRIDALIN;
 using Xunit;
 
-/// <summary>Job 3: phase 2, pop the balloons.</summary>
+/// <summary>Phase 2, pop the balloons.</summary>
 public class Phase2Tests : GameTest
 {
 	[Fact]

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 4: phase 3, memory pairs.</summary>
+/// <summary>Phase 3, memory pairs.</summary>
 public class Phase3Tests : GameTest
 {
 	static readonly string[] Cards = { "Red", "Pink", "Purple", "Green", "Brown", "Blue", "Sky", "Yellow" };

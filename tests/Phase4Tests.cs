@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 5: phase 4, drag the named animal onto the train.</summary>
+/// <summary>Phase 4, drag the named animal onto the train.</summary>
 public class Phase4Tests : GameTest
 {
 	static readonly string[] Names = { "crocodile", "Turtle", "Deer", "Squirrel", "Monkey" };

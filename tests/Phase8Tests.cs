@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 6: phase 8, the train round.</summary>
+/// <summary>Phase 8, the train round.</summary>
 public class Phase8Tests : GameTest
 {
 	static readonly string[] Names = { "Elephant", "Girraf", "Monkey", "crocodile", "Tiger" };

@@ -2,7 +2,7 @@ using UnityEngine;
 using PRIDALIN;
 using Xunit;
 
-/// <summary>Job 15: the scenery.</summary>
+/// <summary>The scenery.</summary>
 public class SceneryTests : GameTest
 {
 	[Fact]

@@ -4,7 +4,7 @@ using PRIDALIN;
 using PRIDALIN.Promotion;
 using Xunit;
 
-/// <summary>Job 14: the debug phase chooser.</summary>
+/// <summary>The debug phase chooser.</summary>
 public class PhaseChooserTests : GameTest
 {
 	[Fact]
@@ -23,7 +23,7 @@ public class PhaseChooserTests : GameTest
 	}
 }
 
-/// <summary>Job 16: the shop screen's back key.</summary>
+/// <summary>The shop screen's back key.</summary>
 public class ShopScreenTests : GameTest
 {
 	[Fact]
@@ -40,7 +40,7 @@ public class ShopScreenTests : GameTest
 	}
 }
 
-/// <summary>Job 18: the promotion settings.</summary>
+/// <summary>The promotion settings.</summary>
 public class PromotionTests : GameTest
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 11: sound settings and channels.</summary>
+/// <summary>Sound settings and channels.</summary>
 public class SoundTests : GameTest
 {
 	/// <summary>A fresh start of the program: the sound manager built again, its Start run.</summary>

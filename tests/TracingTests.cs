@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 7: checkpoint tracing (MScript).</summary>
+/// <summary>Checkpoint tracing (MScript).</summary>
 public class TracingTests : GameTest
 {
 	static readonly Vector3[] P = { new Vector3(-4, -3, 0), new Vector3(-4, 2, 0), new Vector3(2, 2, 0), new Vector3(2, -1, 0), new Vector3(-2, -1, 0) };
@@ -79,7 +79,7 @@ public class TracingTests : GameTest
 	}
 }
 
-/// <summary>Job 9: line drag (LineExample, StateSaver).</summary>
+/// <summary>Line drag (LineExample, StateSaver).</summary>
 public class LineDragTests : GameTest
 {
 	/// <summary>The scene is loaded twice: the second line starts afresh.</summary>

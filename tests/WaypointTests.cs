@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 8: waypoint tracing.</summary>
+/// <summary>Waypoint tracing.</summary>
 public class WaypointTests : GameTest
 {
 	/// <summary>
