@@ -161,7 +161,7 @@ public class WaypointDraw : MonoBehaviour
         Debug.Log(pos);
         // textureCoord is a 0..1 UV. The render texture is copied to a temporary one and blitted
         // back through drawMaterial, since a blit may not read and write the same texture.
-        drawMaterial.SetVector("_pos", (Vector4)pos);
+        drawMaterial.SetVector("_pos", pos);
         RenderTexture temp = RenderTexture.GetTemporary(renderTex.width, renderTex.height);
         Graphics.Blit(renderTex, temp);
         Graphics.Blit(temp, renderTex, drawMaterial);
@@ -200,8 +200,8 @@ public class WaypointDraw : MonoBehaviour
         previewMaterial.SetTexture("_RenderTexture", renderTex);
         // z is the brush radius as a fraction of the reference width, so 20 / 512 gives about
         // 0.039.
-        Vector3 imageSizeWithPensize = new Vector3(numberReferenceTexture.width, numberReferenceTexture.height, (float)brushRad / (float)numberReferenceTexture.width);
-        drawMaterial.SetVector("_ImageSize", (Vector4)imageSizeWithPensize);
+        Vector3 imageSizeWithPensize = new Vector3(numberReferenceTexture.width, numberReferenceTexture.height, (float)brushRad / numberReferenceTexture.width);
+        drawMaterial.SetVector("_ImageSize", imageSizeWithPensize);
         drawMaterial.SetTexture("_ReferenceTex", numberReferenceTexture);
         drawMaterial.mainTexture = renderTex;
         renderPrev.mainTexture = renderTex;

@@ -12,7 +12,7 @@ namespace UnityEngine
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-		public static explicit operator Vector4(Vector2 v) { return new Vector4(v.x, v.y, 0, 0); }
+		public static implicit operator Vector4(Vector2 v) { return new Vector4(v.x, v.y, 0, 0); }
 		public override string ToString() { return string.Format("({0:F2}, {1:F2})", x, y); }
 	}
 
@@ -45,7 +45,7 @@ namespace UnityEngine
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).magnitude < 1e-5f; }
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
-		public static explicit operator Vector4(Vector3 v) { return new Vector4(v.x, v.y, v.z, 0); }
+		public static implicit operator Vector4(Vector3 v) { return new Vector4(v.x, v.y, v.z, 0); }
 		public override bool Equals(object o) { return o is Vector3 && this == (Vector3)o; }
 		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
 		public override string ToString() { return string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z); }
