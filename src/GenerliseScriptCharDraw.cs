@@ -73,7 +73,7 @@ public class GenerliseScriptCharDraw : MonoBehaviour {
     /// Count of filled wagons, which is also the index of the next wagon. When it passes 3, the
     /// scene ends.
     /// </summary>
-    int plusplus = 0;
+    int bogiCounter = 0;
     string current = string.Empty;
     string previos = string.Empty;
 
@@ -244,10 +244,10 @@ public class GenerliseScriptCharDraw : MonoBehaviour {
                         StartCoroutine(DotIndication());
                     }
                     else {
-                        bogiGameObject[plusplus].GetComponent<Renderer>().sharedMaterial.mainTexture = bogiTexture[RandCharIndexList[0]];
-                        bogiGameObject[plusplus].SetActive(true);
-                        PlayParticle(bogiGameObject[plusplus].transform.position);
-                        plusplus++;
+                        bogiGameObject[bogiCounter].GetComponent<Renderer>().sharedMaterial.mainTexture = bogiTexture[RandCharIndexList[0]];
+                        bogiGameObject[bogiCounter].SetActive(true);
+                        PlayParticle(bogiGameObject[bogiCounter].transform.position);
+                        bogiCounter++;
                         
 						SoundManager._Instance.PlayExtraSounds(SoundManager._Instance.particles[0]);
 			
@@ -284,8 +284,8 @@ public class GenerliseScriptCharDraw : MonoBehaviour {
                         }
                         // All four wagons are full. On the last letter Count is 1, so the block
                         // above is skipped and the head is still this letter.
-                        if (plusplus > 3) {
-                            PlayParticle(bogiGameObject[plusplus - 1].transform.position);
+                        if (bogiCounter > 3) {
+                            PlayParticle(bogiGameObject[bogiCounter - 1].transform.position);
 
                             MonkeyAnimationController.Instance.PlayHornExpression();
                             SoundManager._Instance.PlayingFxSoundsWithForce(SoundReferencesPhase1.instance.HornClip);

@@ -19,8 +19,8 @@ public class JigshawController : MonoBehaviour {
     List<int> random_index;
     List<GameObject> filteredObject = new List<GameObject>();
     List<GameObject> filteredObjectCopy = new List<GameObject>();
-    Dictionary<GameObject, int> dictionary = new Dictionary<GameObject, int>();
-    Dictionary<GameObject, int> dictionary_2 = new Dictionary<GameObject, int>();
+    Dictionary<GameObject, int> behindObjectIds = new Dictionary<GameObject, int>();
+    Dictionary<GameObject, int> behindObjectCopyIds = new Dictionary<GameObject, int>();
     GameObject[] OpenedObjects = new GameObject[2];
     int OpenButtonCounter;
     int[] OpenObjectChecker = new int[2];
@@ -316,13 +316,13 @@ public class JigshawController : MonoBehaviour {
         int i = 0;
         foreach (GameObject g in behindObject)
         {
-            dictionary.Add(g, i);
+            behindObjectIds.Add(g, i);
             i++;
         }
         i = 0;
         foreach (GameObject g in behindObjectCopy)
         {
-            dictionary_2.Add(g, i);
+            behindObjectCopyIds.Add(g, i);
             i++;
         }
     }
@@ -331,20 +331,20 @@ public class JigshawController : MonoBehaviour {
         
         // Permutation of the eight slots. The first four entries take the originals and the last
         // four the copies, so RotationParent needs eight entries.
-        List<int> array = GetRandomAsList(0, 8, 8);
+        List<int> slotOrder = GetRandomAsList(0, 8, 8);
         int counter = 0;
         
         foreach (GameObject g in filteredObject)
         {
             // The letter becomes the first child of child 0/0 of its card, the path GetIntValue
             // reads back.
-            g.transform.parent = RotationParent[array[counter]].transform.GetChild(0).GetChild(0);
+            g.transform.parent = RotationParent[slotOrder[counter]].transform.GetChild(0).GetChild(0);
             g.transform.localPosition = Vector3.zero;
             counter++;
         }
         foreach (GameObject g in filteredObjectCopy)
         {
-            g.transform.parent = RotationParent[array[counter]].transform.GetChild(0).GetChild(0);
+            g.transform.parent = RotationParent[slotOrder[counter]].transform.GetChild(0).GetChild(0);
             g.transform.localPosition = Vector3.zero;
             counter++;
         }
@@ -356,12 +356,12 @@ public class JigshawController : MonoBehaviour {
     int GetIntValue(GameObject openedObject)
     {
         int value;
-        if (dictionary.ContainsKey(openedObject.transform.GetChild(0).GetChild(0).GetChild(0).gameObject))
+        if (behindObjectIds.ContainsKey(openedObject.transform.GetChild(0).GetChild(0).GetChild(0).gameObject))
         {
-             value = dictionary[openedObject.transform.GetChild(0).GetChild(0).GetChild(0).gameObject];
-        }else if (dictionary_2.ContainsKey(openedObject.transform.GetChild(0).GetChild(0).GetChild(0).gameObject))
+             value = behindObjectIds[openedObject.transform.GetChild(0).GetChild(0).GetChild(0).gameObject];
+        }else if (behindObjectCopyIds.ContainsKey(openedObject.transform.GetChild(0).GetChild(0).GetChild(0).gameObject))
         {
-            value = dictionary_2[openedObject.transform.GetChild(0).GetChild(0).GetChild(0).gameObject];
+            value = behindObjectCopyIds[openedObject.transform.GetChild(0).GetChild(0).GetChild(0).gameObject];
         }else
         {
             value = -1; 

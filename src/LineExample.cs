@@ -30,7 +30,7 @@ public class LineExample : MonoBehaviour {
 
     List<Vector3> points = new List<Vector3>();
 
-    bool istimetotrue;
+    bool readyForPoint;
 
     StateSaver statesaver = new StateSaver();
 
@@ -85,7 +85,7 @@ public class LineExample : MonoBehaviour {
             pos.z = 0;
             dragObject.position = pos;
 
-            if (istimetotrue)
+            if (readyForPoint)
             {
                 points.Add(dragObject.position);
                 // With index starting at 0, the first recorded point replaces quad1's position set
@@ -93,7 +93,7 @@ public class LineExample : MonoBehaviour {
                 linerenderer.SetVertexCount(points.Count);
                 linerenderer.SetPosition(index, dragObject.position);
                 index = index + 1;
-                istimetotrue = false;
+                readyForPoint = false;
             }
 
 
@@ -120,7 +120,7 @@ public class LineExample : MonoBehaviour {
 
     void GetVector()
     {
-        istimetotrue = true;
+        readyForPoint = true;
     }
   
 }

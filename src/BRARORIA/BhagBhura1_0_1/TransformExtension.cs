@@ -81,22 +81,22 @@ namespace BRARORIA.BhagBhura1_0_1
             yield return new WaitForSeconds(delay);
             // The current world position is prepended, so n waypoints give n segments and the
             // first leg starts from here.
-            Vector3[] wayPoint1 = new Vector3[wayPoint.Length + 1];
-            wayPoint1[0] = t.position;
-            for (int i = 1; i < wayPoint1.Length; i++)
+            Vector3[] pathPoints = new Vector3[wayPoint.Length + 1];
+            pathPoints[0] = t.position;
+            for (int i = 1; i < pathPoints.Length; i++)
             {
-                wayPoint1[i] = wayPoint[i - 1];
+                pathPoints[i] = wayPoint[i - 1];
             }
-            float[] d = new float[wayPoint1.Length - 1];
+            float[] d = new float[pathPoints.Length - 1];
             float totalDistance = 0;
             for (int i = 0; i < d.Length; i++)
             {
-                d[i] = Vector3.Distance(wayPoint1[i], wayPoint1[i + 1]);
+                d[i] = Vector3.Distance(pathPoints[i], pathPoints[i + 1]);
                 totalDistance += d[i];
             }
             // Each segment gets time in proportion to its length: legs of 3 and 1 with time 4 give
             // rates of 1/3 and 1, i.e. 3 s and 1 s.
-            float[] timeRatio = new float[wayPoint1.Length - 1];
+            float[] timeRatio = new float[pathPoints.Length - 1];
             for (int i = 0; i < timeRatio.Length; i++)
             {
                 // A zero-length segment gives a ratio of 0 and an infinite rate, so that leg ends
@@ -105,10 +105,10 @@ namespace BRARORIA.BhagBhura1_0_1
                 float ratio = 1 / timeRatio[i];
                 float rate = ratio / time;
                 float index = 0;
-                Vector3 startPostion = wayPoint1[i];
+                Vector3 startPostion = pathPoints[i];
                 while (index < 1)
                 {
-                    Vector3 nextPosition = Vector3.Lerp(startPostion, wayPoint1[i + 1], index);
+                    Vector3 nextPosition = Vector3.Lerp(startPostion, pathPoints[i + 1], index);
                     if (isLookAt)
                         t.LookAt(nextPosition);
                     t.position = nextPosition;
@@ -119,7 +119,7 @@ namespace BRARORIA.BhagBhura1_0_1
                 }
             }
             // Snaps to the last waypoint because the Lerp loop stops short of exactly 1.
-            t.position = wayPoint1[wayPoint.Length];
+            t.position = pathPoints[wayPoint.Length];
             // pAction must have been created through getPathAction before the path ends, and
             // StopMove sets it to null again.
             if (pAction.action != null)
@@ -149,19 +149,19 @@ namespace BRARORIA.BhagBhura1_0_1
                 yield return new WaitForSeconds(delay);
                 isDelay = !isDelay;
             }
-            Transform[] wayPoint1 = new Transform[wayPoint.Length + 1];
+            Transform[] pathPoints = new Transform[wayPoint.Length + 1];
             // Slot 0 is the moving transform itself, so its position is read at the start of each
             // pass, while the other waypoint positions are read live every frame.
-            wayPoint1[0] = t;
-            for (int i = 1; i < wayPoint1.Length; i++)
+            pathPoints[0] = t;
+            for (int i = 1; i < pathPoints.Length; i++)
             {
-                wayPoint1[i] = wayPoint[i - 1];
+                pathPoints[i] = wayPoint[i - 1];
             }
-            float[] d = new float[wayPoint1.Length - 1];
+            float[] d = new float[pathPoints.Length - 1];
             float totalDistance = 0;
             for (int i = 0; i < d.Length; i++)
             {
-                d[i] = Vector3.Distance(wayPoint1[i].position, wayPoint1[i + 1].position);
+                d[i] = Vector3.Distance(pathPoints[i].position, pathPoints[i + 1].position);
                 totalDistance += d[i];
             }
             for (int i = 0; i < d.Length; i++)
@@ -169,10 +169,10 @@ namespace BRARORIA.BhagBhura1_0_1
                 float tr = d[i] / totalDistance;
                 float rate = 1 / time / tr;
                 float index = 0;
-                Vector3 startPosition = wayPoint1[i].position;
+                Vector3 startPosition = pathPoints[i].position;
                 while (index < 1)
                 {
-                    Vector3 nextPosition = Vector3.Lerp(startPosition, wayPoint1[i + 1].position, index);
+                    Vector3 nextPosition = Vector3.Lerp(startPosition, pathPoints[i + 1].position, index);
                     if (isLookAt)
                         t.LookAt(nextPosition);
                     t.position = nextPosition;
@@ -180,7 +180,7 @@ namespace BRARORIA.BhagBhura1_0_1
                     yield return 0;
                 }
             }
-            t.position = wayPoint1[wayPoint.Length].position;
+            t.position = pathPoints[wayPoint.Length].position;
             if (pAction.action != null)
                 pAction.action();
             if (isLoop)
@@ -224,30 +224,30 @@ namespace BRARORIA.BhagBhura1_0_1
         IEnumerator LocalPath_Coroutine(Vector3[] wayPoint, float delay, float time, bool isLoop, bool isLookAt)
         {
             yield return new WaitForSeconds(delay);
-            Vector3[] wayPoint1 = new Vector3[wayPoint.Length + 1];
-            wayPoint1[0] = t.localPosition;
-            for (int i = 1; i < wayPoint1.Length; i++)
+            Vector3[] pathPoints = new Vector3[wayPoint.Length + 1];
+            pathPoints[0] = t.localPosition;
+            for (int i = 1; i < pathPoints.Length; i++)
             {
-                wayPoint1[i] = wayPoint[i - 1];
+                pathPoints[i] = wayPoint[i - 1];
             }
-            float[] d = new float[wayPoint1.Length - 1];
+            float[] d = new float[pathPoints.Length - 1];
             float totalDistance = 0;
             for (int i = 0; i < d.Length; i++)
             {
-                d[i] = Vector3.Distance(wayPoint1[i], wayPoint1[i + 1]);
+                d[i] = Vector3.Distance(pathPoints[i], pathPoints[i + 1]);
                 totalDistance += d[i];
             }
-            float[] timeRatio = new float[wayPoint1.Length - 1];
+            float[] timeRatio = new float[pathPoints.Length - 1];
             for (int i = 0; i < timeRatio.Length; i++)
             {
                 timeRatio[i] = d[i] / totalDistance;
                 float ratio = 1 / timeRatio[i];
                 float rate = ratio / time;
                 float index = 0;
-                Vector3 startPostion = wayPoint1[i];
+                Vector3 startPostion = pathPoints[i];
                 while (index < 1)
                 {
-                    Vector3 nextPosition = Vector3.Lerp(startPostion, wayPoint1[i + 1], index);
+                    Vector3 nextPosition = Vector3.Lerp(startPostion, pathPoints[i + 1], index);
                     // LookAt takes a world point, so the local one goes through the parent.
                     if (isLookAt)
                         t.LookAt(t.parent != null ? t.parent.TransformPoint(nextPosition) : nextPosition);
@@ -256,7 +256,7 @@ namespace BRARORIA.BhagBhura1_0_1
                     yield return 0;
                 }
             }
-            t.localPosition = wayPoint1[wayPoint.Length];
+            t.localPosition = pathPoints[wayPoint.Length];
             if (pAction.action != null)
                 pAction.action();
             if (isLoop)
@@ -329,26 +329,26 @@ namespace BRARORIA.BhagBhura1_0_1
         /// </summary>
         IEnumerator MoveInLoop_Coroutine(Vector3 targetPosition, float time)
         {
-            Vector3[] postion = new Vector3[3];
-            postion[0] = t.localPosition;
-            postion[1] = targetPosition;
-            postion[2] = t.localPosition;
+            Vector3[] positions = new Vector3[3];
+            positions[0] = t.localPosition;
+            positions[1] = targetPosition;
+            positions[2] = t.localPosition;
             float timeRatio = 0.5f;
-            for (int i = 0; i < postion.Length - 1; i++)
+            for (int i = 0; i < positions.Length - 1; i++)
             {
                 float ratio = 1 / timeRatio;
                 float rate = ratio / time;
                 float index = 0;
-                Vector3 startScale = postion[i];
+                Vector3 startPosition = positions[i];
                 while (index < 1)
                 {
-                    t.localPosition = Vector3.Lerp(startScale, postion[i + 1], index);
+                    t.localPosition = Vector3.Lerp(startPosition, positions[i + 1], index);
                     index += Time.deltaTime * rate;
                     yield return 0;
                 }
             }
 
-            t.localPosition = postion[postion.Length - 1];
+            t.localPosition = positions[positions.Length - 1];
             if (pAction.action != null)
                 pAction.action();
             pathInst = StartCoroutine(MoveInLoop_Coroutine(targetPosition,time));
