@@ -380,8 +380,7 @@ public class GenerliseScriptCharDraw : MonoBehaviour {
         if (counter < referecesOfChar.Length) {
             foreach (Transform i in dot) {
                 i.gameObject.SetActive(true);
-                Vector3 posOfDot = referecesOfChar[counter].WayPoints[0].position;
-                i.position = posOfDot;
+                i.position = referecesOfChar[counter].WayPoints[0].position;
             }
             yield return new WaitForEndOfFrame();
             foreach (Transform i in dot) {
@@ -401,8 +400,7 @@ public class GenerliseScriptCharDraw : MonoBehaviour {
         foreach (Transform i in dot) {
             i.StopMove();
             i.gameObject.SetActive(false);
-            Vector3 a = referecesOfChar[counter].WayPoints[0].position;
-            i.position = a;
+            i.position = referecesOfChar[counter].WayPoints[0].position;
         }
         StopAllCoroutines();
     }

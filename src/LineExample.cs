@@ -74,14 +74,12 @@ public class LineExample : MonoBehaviour {
 
           if(isDragging)
         {
-            Vector3 pos;
             // Keeps the clone's screen depth, takes x and y from the pointer, then flattens z to
             // 0.
             Vector3 point = cam.WorldToScreenPoint(dragObject.position);
             point.x = PRIDALIN.InputX.mousePosition.x;
             point.y = PRIDALIN.InputX.mousePosition.y;
-            Vector3 origin = cam.ScreenToWorldPoint(point);
-            pos = origin;
+            Vector3 pos = cam.ScreenToWorldPoint(point);
             pos.z = 0;
             dragObject.position = pos;
 

@@ -70,8 +70,7 @@ public class MScript : MonoBehaviour {
          	Vector3 screenSpace = cam.WorldToScreenPoint(dragObject.position);
              screenSpace.x = InputX.mousePosition.x;
              screenSpace.y = InputX.mousePosition.y;
-             Vector3 worldPos = cam.ScreenToWorldPoint(screenSpace);
-             Vector3 pos = worldPos;
+             Vector3 pos = cam.ScreenToWorldPoint(screenSpace);
              pos.z = 0;
              dragObject.position = pos;
 

@@ -213,8 +213,7 @@ namespace BRARORIA.BhagBhura1_0_1
 
 				private static void CreateNewTransform(Transform t){
 			
-						TransformExtension transformExtension= GetTransformExtension (t);
-						transformExtensionList.Add (transformExtension);
+						transformExtensionList.Add (GetTransformExtension (t));
 				}
 
 				private static void RemoveElement(TransformExtension t){
