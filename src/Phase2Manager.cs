@@ -20,7 +20,7 @@ public class Phase2Manager : MonoBehaviour
     /// </summary>
     int randAnimal, randAnimalCounter, Randtext, TotalAnimalCounter;
     Ray ray;
-    RaycastHit hitShit;
+    RaycastHit hit;
     Coroutine blastLock;
     string HitObjName;
 
@@ -88,9 +88,9 @@ public class Phase2Manager : MonoBehaviour
             ray = mainCam.ScreenPointToRay(InputX.mousePosition);
 
             // Hits farther than 100 units are ignored.
-            if (Physics.Raycast(ray, out hitShit, 100))
+            if (Physics.Raycast(ray, out hit, 100))
             {
-                HitObjName = hitShit.collider.name;
+                HitObjName = hit.collider.name;
 
                 // These names must match the balloon collider names exactly, and they are also the
                 // switch cases in BalloonBlast.
@@ -105,7 +105,7 @@ public class Phase2Manager : MonoBehaviour
                 else if (HitObjName.Equals("VocalButton"))
 				{
                     SoundManager._Instance.Button_AudioSource.Play();
-                    ButtonEffect.inst.Effect(hitShit.transform, 1.15f, 0.1f, () =>
+                    ButtonEffect.inst.Effect(hit.transform, 1.15f, 0.1f, () =>
                     {
                         ResoundBtnPlay();
                     });
@@ -173,8 +173,8 @@ public class Phase2Manager : MonoBehaviour
         SoundManager._Instance.Extra_AudioSource.PlayOneShot(SoundRef.instance.BalloonBlastfx);
         // A one-second lock stops a second tap from popping another balloon mid-effect.
         blastLock = StartCoroutine(InputOnOff());
-        Debug.Log(hitShit.point);
-        BalloonBlastParticles.transform.position = hitShit.point;
+        Debug.Log(hit.point);
+        BalloonBlastParticles.transform.position = hit.point;
         // Moves the burst 20 units along -z from the hit point.
         BalloonBlastParticles.transform.position -= new Vector3(0, 0, 20);
         BalloonBlastParticles.SetActive(true);
@@ -248,8 +248,8 @@ public class Phase2Manager : MonoBehaviour
     /// </summary>
     IEnumerator AnimalAnimation()
     {
-        // hitShit still holds the last raycast hit, which is the balloon just tapped.
-        AnimalBalloons[randAnimal].transform.position = hitShit.point;
+        // hit still holds the last raycast hit, which is the balloon just tapped.
+        AnimalBalloons[randAnimal].transform.position = hit.point;
         AnimalBalloons[randAnimal].SetActive(true);
         // The five-second lock covers the flight, the horn and the 1 s pause before the next
         // round. It replaces the blast's one-second lock, which would turn input on mid-flight.
