@@ -217,8 +217,8 @@ public class DragAnimals : MonoBehaviour
                                 if (randName.Equals("crocodile"))
                                 {
                                     // The crocodile texture gets a smaller, lower slot.
-                                    targetPos[counter].transform.localScale = new Vector3(0.66f, 0.75f, 1);
-                                    targetPos[counter].transform.localPosition -= new Vector3(0, 0.2f, 0);
+                                    targetPos[counter].localScale = new Vector3(0.66f, 0.75f, 1);
+                                    targetPos[counter].localPosition -= new Vector3(0, 0.2f, 0);
                                 }
                                 
                                 targetPos[counter].GetComponent<Renderer>().material.mainTexture = texturesSetInTrain[RandNum];

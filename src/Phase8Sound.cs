@@ -72,11 +72,11 @@ public class Phase8Sound : MonoBehaviour {
     public void SetQuadAsPerTexture(Transform quad,Texture texforSet,Transform quadParent) {
         quad.parent = null;
         Vector2 texSize = new Vector2(texforSet.width, texforSet.height);
-        Vector3 scal = quad.transform.localScale;
+        Vector3 scal = quad.localScale;
         scal.y = 1;
         scal.x = (texSize.x / texSize.y) * scal.y;
         
-        quad.transform.localScale = scal;
+        quad.localScale = scal;
         quad.parent = quadParent;
     }
 }

@@ -24,7 +24,7 @@ public class RandGenChar {
         Points = new Transform[Parent.childCount];
         for (int i = 0; i < Parent.childCount; i++)
         {
-            Points[i] = Parent.GetChild(i).transform;
+            Points[i] = Parent.GetChild(i);
         }
     }
 }
