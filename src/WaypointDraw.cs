@@ -64,8 +64,7 @@ public class WaypointDraw : MonoBehaviour
             // while pressed.
             HelpObj.position = lastPointPos + new Vector3(0, 0, -.1f);
             HelpObj.gameObject.SetActive(false);
-            Vector3 mousePos = PRIDALIN.InputX.mousePosition;
-            mousePos = cam.ScreenToWorldPoint(mousePos);
+            Vector3 mousePos = cam.ScreenToWorldPoint(PRIDALIN.InputX.mousePosition);
             mousePos.z = lastPointPos.z;
             float dis = Vector3.Distance(lastPointPos, mousePos);
             // Tracing only begins when the press lands within 0.3 units of the current progress.
@@ -84,8 +83,7 @@ public class WaypointDraw : MonoBehaviour
             HelpObj.position = lastPointPos + new Vector3(0, 0, -.1f);
             if (lastPoint != points.Length - 1)
             {
-                Vector3 mousePos = PRIDALIN.InputX.mousePosition;
-                mousePos = cam.ScreenToWorldPoint(mousePos);
+                Vector3 mousePos = cam.ScreenToWorldPoint(PRIDALIN.InputX.mousePosition);
                 // Depth is matched to the next point so distances are measured in the path's
                 // plane.
                 mousePos.z = points[lastPoint + 1].position.z;
