@@ -31,9 +31,9 @@ public class Phase4Sounds : MonoBehaviour
 
         // Coin flip: 1 plays a VocalWithChar intro then AnimalNameObj, and 0 plays a VocalWithName
         // intro then AnimalChar.
-        int rand_ = Random.Range(0, 2);
+        int coin = Random.Range(0, 2);
 
-        if(rand_ == 1)
+        if(coin == 1)
         {
             StartCoroutine(CallCharVocal(rand));
         }

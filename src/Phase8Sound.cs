@@ -27,13 +27,13 @@ public class Phase8Sound : MonoBehaviour {
     }
 
     /// <summary>
-    /// The int overload of Random.Range excludes its upper bound, so rn is 0 or 1, a 50/50 choice.
+    /// The int overload of Random.Range excludes its upper bound, so coin is 0 or 1, a 50/50 choice.
     /// Stopping coroutines first cancels the pending second clip of an earlier prompt.
     /// </summary>
     public void PlayPhase8Vocal(int rand) {
         StopAllCoroutines();
-        int rn = Random.Range(0, 2);
-        if (rn == 1) {
+        int coin = Random.Range(0, 2);
+        if (coin == 1) {
             StartCoroutine(CallCharVocal(rand));
         } else {
             StartCoroutine(CallWordVocal(rand));
